@@ -90,6 +90,7 @@ namespace System.Windows.Markup
             foreach (XAttribute attribute in element.Attributes())
             {
                 string name = attribute.Name.LocalName;
+                EventInfo e = target.GetType().GetEvent(name);
                 if (attribute.IsNamespaceDeclaration || attribute.Name == X + "Class")
                     continue;
                 if (attribute.Name == X + "Name")
@@ -109,9 +110,8 @@ namespace System.Windows.Markup
                     var property = (DependencyProperty)field.GetValue(null);
                     ((DependencyObject)target).SetValue(property, Convert(attribute.Value, property.PropertyType));
                 }
-                else if (target.GetType().GetEvent(name) != null)
+                else if (e != null)
                 {
-                    EventInfo e = target.GetType().GetEvent(name);
                     MethodInfo handler = component.GetType().GetMethod(attribute.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (handler == null)
                         throw new XamlParseException("No handler " + attribute.Value + " for " + name);
