@@ -158,7 +158,8 @@ namespace HappyTap
             try
             {
                 StreamResourceInfo x = Application.GetResourceStream(new Uri(SoundFilePath, UriKind.Relative));
-                Sound = SoundEffect.FromStream(x.Stream);
+                using (x.Stream)
+                    Sound = SoundEffect.FromStream(x.Stream);
 
             }
             catch (NullReferenceException e)
