@@ -149,7 +149,7 @@ namespace HappyTap
         #endregion
         /// <summary>
         /// Sound stays null when the resource is missing: GetResourceStream then returns null, and
-        /// reading x.Stream throws the NullReferenceException caught below. Callers guard each Play
+        /// reading resource.Stream throws the NullReferenceException caught below. Callers guard each Play
         /// call for that case. Other exceptions, such as an unreadable WAV, propagate.
         /// </summary>
         public static void LoadSound(string SoundFilePath, out SoundEffect Sound)
@@ -157,9 +157,9 @@ namespace HappyTap
             Sound = null;
             try
             {
-                StreamResourceInfo x = Application.GetResourceStream(new Uri(SoundFilePath, UriKind.Relative));
-                using (x.Stream)
-                    Sound = SoundEffect.FromStream(x.Stream);
+                StreamResourceInfo resource = Application.GetResourceStream(new Uri(SoundFilePath, UriKind.Relative));
+                using (resource.Stream)
+                    Sound = SoundEffect.FromStream(resource.Stream);
 
             }
             catch (NullReferenceException e)
