@@ -406,14 +406,14 @@ namespace HappyTap
                     IsolatedStorageFileStream isfs = new IsolatedStorageFileStream("highscore.txt", FileMode.Create, isf);
 
                     // Create TextWriter
-                    StreamWriter stmrdr = new StreamWriter(isfs);
+                    StreamWriter sw = new StreamWriter(isfs);
 
                     // Write data to file
-                    stmrdr.WriteLine(value.ToString());
+                    sw.WriteLine(value.ToString());
 
                     // Flush buffer and close file
-                    stmrdr.Flush();
-                    stmrdr.Close();
+                    sw.Flush();
+                    sw.Close();
                 }
 
                 private int ReadHighscore()
