@@ -374,11 +374,11 @@ namespace HappyTap
                     img1 = random.Next(0, 6);// flips the columns in the 1st and 2nd row
                     if (smileyHappy[img1].Visibility == Visibility.Visible)
                     {
-                        ((DoubleAnimationUsingKeyFrames)Flip1.Children[0]).SetValue(Storyboard.TargetNameProperty, smileyHappy[img1].Name);
+                        Flip1.Children[0].SetValue(Storyboard.TargetNameProperty, smileyHappy[img1].Name);
                     }
                     else
                     {
-                        ((DoubleAnimationUsingKeyFrames)Flip1.Children[0]).SetValue(Storyboard.TargetNameProperty, smileySad[img1].Name);
+                        Flip1.Children[0].SetValue(Storyboard.TargetNameProperty, smileySad[img1].Name);
                     }
 
                     Flip1.Begin();
@@ -388,11 +388,11 @@ namespace HappyTap
                     img2 = random.Next(6, 12); //flips the columns in the 3rd and 4th row
                     if (smileyHappy[img2].Visibility == Visibility.Visible)
                     {
-                        ((DoubleAnimationUsingKeyFrames)Flip2.Children[0]).SetValue(Storyboard.TargetNameProperty, smileyHappy[img2].Name);
+                        Flip2.Children[0].SetValue(Storyboard.TargetNameProperty, smileyHappy[img2].Name);
                     }
                     else
                     {
-                        ((DoubleAnimationUsingKeyFrames)Flip2.Children[0]).SetValue(Storyboard.TargetNameProperty, smileySad[img2].Name);
+                        Flip2.Children[0].SetValue(Storyboard.TargetNameProperty, smileySad[img2].Name);
                     }
                     Flip2.Begin();
                 }
