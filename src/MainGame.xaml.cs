@@ -135,12 +135,10 @@ namespace HappyTap
 
         private void smileyVisibility()
         {
-            int  temp;
             for (int i=0; i<12; i++)
             {
                 // Next(0, 2) returns 0 or 1, so each cell starts happy or sad with even odds.
-                temp = random.Next(0, 2);
-                if (temp == 1)
+                if (random.Next(0, 2) == 1)
                 {
                     smileyHappy[i].Visibility = Visibility.Visible;
                     smileySad[i].Visibility = Visibility.Collapsed;
