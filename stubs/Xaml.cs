@@ -90,7 +90,7 @@ namespace System.Windows.Markup
             foreach (XAttribute attribute in element.Attributes())
             {
                 string name = attribute.Name.LocalName;
-                EventInfo e = target.GetType().GetEvent(name);
+                EventInfo eventInfo = target.GetType().GetEvent(name);
                 if (attribute.IsNamespaceDeclaration || attribute.Name == X + "Class")
                     continue;
                 if (attribute.Name == X + "Name")
@@ -110,12 +110,12 @@ namespace System.Windows.Markup
                     var property = (DependencyProperty)field.GetValue(null);
                     ((DependencyObject)target).SetValue(property, Convert(attribute.Value, property.PropertyType));
                 }
-                else if (e != null)
+                else if (eventInfo != null)
                 {
                     MethodInfo handler = component.GetType().GetMethod(attribute.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (handler == null)
                         throw new XamlParseException("No handler " + attribute.Value + " for " + name);
-                    e.AddEventHandler(target, Delegate.CreateDelegate(e.EventHandlerType, component, handler));
+                    eventInfo.AddEventHandler(target, Delegate.CreateDelegate(eventInfo.EventHandlerType, component, handler));
                 }
                 else
                 {
